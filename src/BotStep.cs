@@ -1,0 +1,63 @@
+using Assets.scriptGame;
+using StockFishPortApp_5._0;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+    public class BotStep : MonoBehaviour
+    {
+        private static int x;
+        private static int y;
+        public static void startbot(string str)
+        {
+            // The engine runs synchronously on the position string, and Engine.bestmove is read
+            // once Uci.loop returns.
+            Stack<string> ru = Misc.CreateStack(str);
+            Uci.loop(ru);
+            x = -1;
+            y = -1;
+            string step_eng = Engine.bestmove;
+            // Promotion moves carry a fifth piece character; it is handed to MoveBase and stripped
+            // before the squares are parsed.
+            if (step_eng.Length == 5)
+            {
+                Assets.scriptGame.unit.MoveBase.BotObmen = true;
+                Assets.scriptGame.unit.MoveBase.Newp = step_eng.Substring(4);
+                step_eng = step_eng.Remove(4, 1);
+            }
+            // "none" means the engine has no legal move, so the game ends and the result is
+            // appended to this level's record as "W/" or "L/".
+            if (step_eng == "none" && !desk.EndGame)
+            {
+                int levl = 0;  if (PlayerPrefs.HasKey("LevlENgine")) { levl = PlayerPrefs.GetInt("LevlENgine"); }
+                string nnn = string.Empty;
+                desk.gamepanel.SetActive(false);
+                desk.EndGame = true;
+                desk.LoadFile();
+                // Levels are 1-based; with no saved LevlENgine, levl stays 0 and this index is -1.
+                nnn = desk.LoadStaticsList[levl - 1];
+                if (desk.pic_unitWhite && !desk.bot && !desk.Pvp)
+                {
+                    if (desk._who == "White") { nnn = desk.LoadStaticsList[levl - 1] + "L/"; }
+                    else { nnn = desk.LoadStaticsList[levl - 1] + "W/"; desk.nextLvl(); }
+                    desk.StaticList[levl - 1] = nnn;
+                    desk.SaveFile();
+                }
+                else
+                {
+                    if (desk._who == "White" && !desk.bot && !desk.Pvp) { nnn = desk.LoadStaticsList[levl - 1] + "W/"; desk.nextLvl(); }
+                    else { nnn = desk.LoadStaticsList[levl - 1] + "L/"; }
+                    desk.StaticList[levl - 1] = nnn;
+                    desk.SaveFile();
+                }
+                desk.panelGameOver.SetActive(true);
+            }          
+            Assets.scriptGame.unit.MoveBase.CheckDrow();
+            // The first two characters give the source square; the board name there identifies the
+            // piece to move.
+            converter.convert(step_eng.Remove(2, 2), out x, out y);
+            string C = step_eng.Substring(2);
+            desk.unitName = desk.unitOnDesk[x, y];
+            Assets.scriptGame.unit.WhiteQueen.toPoint(C, GameObject.Find(desk.unitOnDesk[x, y]));
+        }
+    }
