@@ -51,6 +51,7 @@ using UnityEngine;
                     desk.SaveFile();
                 }
                 desk.panelGameOver.SetActive(true);
+                return;
             }          
             Assets.scriptGame.unit.MoveBase.CheckDrow();
             // The first two characters give the source square; the board name there identifies the

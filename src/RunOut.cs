@@ -88,7 +88,7 @@ public class RunOut : MonoBehaviour
                 player.transform.rotation = Quaternion.RotateTowards(player.transform.rotation, Quaternion.Euler(0, -90, 0), 350 * Time.deltaTime);
             }
             else
-            if (target == player.transform.position && player.tag == "Black" || player.tag == "White")
+            if (target == player.transform.position && (player.tag == "Black" || player.tag == "White"))
             {
                 walk = true;
             }

@@ -51,6 +51,7 @@ namespace Assets.scriptGame
             Network.InitializeSecurity();
             Network.InitializeServer(MAX_CONNECTIONS, NETWORK_PORT, USE_NAT);
             desk.Server = true;
+            desk.OnlineP = true;
         }
 
         void OnServerInitialized(){
@@ -88,6 +89,7 @@ namespace Assets.scriptGame
             desk.gamepanel.SetActive(true);
         }
         void OnConnectedToServer(){
+            desk.OnlineP = true;
             BTN.SetActive(true);
             TEX.SetActive(false);
             panelLoad.SetActive(false);
