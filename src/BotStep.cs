@@ -29,12 +29,12 @@ using UnityEngine;
             // appended to this level's record as "W/" or "L/".
             if (step_eng == "none" && !desk.EndGame)
             {
-                int levl = 0;  if (PlayerPrefs.HasKey("LevlENgine")) { levl = PlayerPrefs.GetInt("LevlENgine"); }
+                int levl = 1;  if (PlayerPrefs.HasKey("LevlENgine")) { levl = PlayerPrefs.GetInt("LevlENgine"); }
                 string nnn = string.Empty;
                 desk.gamepanel.SetActive(false);
                 desk.EndGame = true;
                 desk.LoadFile();
-                // Levels are 1-based; with no saved LevlENgine, levl stays 0 and this index is -1.
+                // Levels are 1-based; with no saved LevlENgine, the first level is used.
                 nnn = desk.LoadStaticsList[levl - 1];
                 if (desk.pic_unitWhite && !desk.bot && !desk.Pvp)
                 {

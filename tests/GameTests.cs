@@ -17,7 +17,7 @@ public class BotGameTests
         converter.convert(answer.Substring(2), out int x, out int y);
         GameObject piece = GameObject.Find(desk.unitOnDesk[x, y]);
         Assert.Equal("Black", piece.tag);
-        Assert.Equal(GameObject.Find(answer.Substring(2)).transform.position, piece.transform.position);
+        Assert.True(GameObject.Find(answer.Substring(2)).transform.position == piece.transform.position);
     }
 
     [Fact]
@@ -69,7 +69,7 @@ public class RunOutTests
         Assert.False(RunOut.walk);
         Assert.Equal("DeadWalk", taken.GetComponent<Animator>().state);
         Scene.Until(() => RunOut.walk);
-        Assert.Equal(new Vector3(-9.5f, 0, -6), taken.transform.position);
+        Assert.True(new Vector3(-9.5f, 0, -6) == taken.transform.position);
         Assert.Equal("Idle", taken.GetComponent<Animator>().state);
     }
 
@@ -80,7 +80,7 @@ public class RunOutTests
         Scene.Moves("e2e4", "e7e5", "g1f3", "b8c6", "f1c4", "g8f6", "e1g1");
         Scene.Until(() => RunOut.walk);
         Assert.Equal("WRh1", desk.unitOnDesk[5, 0]);
-        Assert.Equal(GameObject.Find("f1").transform.position, GameObject.Find("WRh1").transform.position);
+        Assert.True(GameObject.Find("f1").transform.position == GameObject.Find("WRh1").transform.position);
     }
 }
 

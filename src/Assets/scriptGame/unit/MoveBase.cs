@@ -14,7 +14,7 @@ namespace Assets.scriptGame.unit
             int pieces = 0;
             foreach (string name in desk.unitOnDesk) { if (name != null) pieces++; }
             if (pieces > 2 || desk.EndGame) { return; }
-            int levl = PlayerPrefs.GetInt("LevlENgine");
+            int levl = PlayerPrefs.HasKey("LevlENgine") ? PlayerPrefs.GetInt("LevlENgine") : 1;
             desk.gamepanel.SetActive(false);
             desk.EndGame = true;
             desk.LoadFile();
