@@ -12,8 +12,8 @@ using UnityEngine;
         {
             // The engine runs synchronously on the position string, and Engine.bestmove is read
             // once Uci.loop returns.
-            Stack<string> ru = Misc.CreateStack(str);
-            Uci.loop(ru);
+            Stack<string> commands = Misc.CreateStack(str);
+            Uci.loop(commands);
             x = -1;
             y = -1;
             string step_eng = Engine.bestmove;
@@ -29,31 +29,31 @@ using UnityEngine;
             // appended to this level's record as "W/" or "L/".
             if (step_eng == "none" && !desk.EndGame)
             {
-                int levl = 1;  if (PlayerPrefs.HasKey("LevlENgine")) { levl = PlayerPrefs.GetInt("LevlENgine"); }
-                string nnn = string.Empty;
+                int level = 1;  if (PlayerPrefs.HasKey("LevlENgine")) { level = PlayerPrefs.GetInt("LevlENgine"); }
+                string record = string.Empty;
                 desk.gamepanel.SetActive(false);
                 desk.EndGame = true;
                 desk.LoadFile();
                 // Levels are 1-based; with no saved LevlENgine, the first level is used.
-                nnn = desk.LoadStaticsList[levl - 1];
+                record = desk.LoadStaticsList[level - 1];
                 if (desk.pic_unitWhite && !desk.bot && !desk.Pvp)
                 {
-                    if (desk._who == "White") { nnn = desk.LoadStaticsList[levl - 1] + "L/"; }
-                    else { nnn = desk.LoadStaticsList[levl - 1] + "W/"; desk.nextLvl(); }
-                    desk.StaticList[levl - 1] = nnn;
+                    if (desk._who == "White") { record = desk.LoadStaticsList[level - 1] + "L/"; }
+                    else { record = desk.LoadStaticsList[level - 1] + "W/"; desk.nextLvl(); }
+                    desk.StaticList[level - 1] = record;
                     desk.SaveFile();
                 }
                 else
                 {
-                    if (desk._who == "White" && !desk.bot && !desk.Pvp) { nnn = desk.LoadStaticsList[levl - 1] + "W/"; desk.nextLvl(); }
-                    else { nnn = desk.LoadStaticsList[levl - 1] + "L/"; }
-                    desk.StaticList[levl - 1] = nnn;
+                    if (desk._who == "White" && !desk.bot && !desk.Pvp) { record = desk.LoadStaticsList[level - 1] + "W/"; desk.nextLvl(); }
+                    else { record = desk.LoadStaticsList[level - 1] + "L/"; }
+                    desk.StaticList[level - 1] = record;
                     desk.SaveFile();
                 }
                 desk.panelGameOver.SetActive(true);
                 return;
             }          
-            Assets.scriptGame.unit.MoveBase.CheckDrow();
+            Assets.scriptGame.unit.MoveBase.CheckDraw();
             // The first two characters give the source square; the board name there identifies the
             // piece to move.
             converter.convert(step_eng.Remove(2, 2), out x, out y);

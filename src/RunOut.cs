@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Every field is static, so only one piece is moved at a time; a new call to toPoint or BacPoint
+/// Every field is static, so only one piece is moved at a time; a new call to toPoint or BackPoint
 /// takes over from the previous piece.
 /// </summary>
 public class RunOut : MonoBehaviour
@@ -20,34 +20,34 @@ public class RunOut : MonoBehaviour
     public static float speed = 6;
     public static float rotationSpeed = 550.0f;
     public static float heightPlayer = 0.0f;
-    public static int j, i;
+    public static int blackTaken, whiteTaken;
     public static bool walk = true;            
 
     void Start()
     {
-        j = 0;i = 0;
+        blackTaken = 0;whiteTaken = 0;
     }
     /// <summary>
     /// Captured white pieces line up at x = -9.5 and black ones at x = 9.5. Each capture takes the
-    /// next slot along z, so the third white piece (i = 2) goes to z = -4.
+    /// next slot along z, so the third white piece (whiteTaken = 2) goes to z = -4.
     /// </summary>
     public static void toPoint(string toPoint, GameObject _player)
     {
         player = _player;
         if (player && player.tag == "White")
         {
-            target = new Vector3(-9.5f, 0f, -6f + i);
-            i++;
+            target = new Vector3(-9.5f, 0f, -6f + whiteTaken);
+            whiteTaken++;
         }
         else
         if (player && player.tag == "Black")
         {
-            target = new Vector3(9.5f, 0f, -6f + j);
-            j++;
+            target = new Vector3(9.5f, 0f, -6f + blackTaken);
+            blackTaken++;
         }
     }
 
-    public static void BacPoint(string toPoint, GameObject _player)
+    public static void BackPoint(string toPoint, GameObject _player)
     {
         // Returning pieces move faster in a bot game (10) than in a two-player game (8).
         if (desk.bot)
@@ -73,9 +73,9 @@ public class RunOut : MonoBehaviour
     void Update()
     {
         LookAtThis();
-        todefoltRotation();
+        toDefaultRotation();
     }
-    static void todefoltRotation()
+    static void toDefaultRotation()
     {
         if (player)
             if (target == player.transform.position && player.transform.rotation != Quaternion.Euler(0, 90, 0) && player.tag == "White")

@@ -39,7 +39,7 @@ public class BotGameTests
         foreach (int x in Enumerable.Range(0, 8))
             foreach (int y in new[] { 0, 1, 6, 7 })
                 if (x != 4 || y % 7 != 0) desk.unitOnDesk[x, y] = null;
-        MoveBase.CheckDrow();
+        MoveBase.CheckDraw();
         Assert.True(desk.panelGameOver.activeSelf);
         Assert.Equal("D/", File.ReadAllLines("Statistic.txt")[0]);
     }

@@ -33,8 +33,8 @@ public class OnlineTests
             Shows("4 -- -- -- -- WP -- -- --");
             client.StandardInput.WriteLine("move e7e5");
             Scene.Until(() => desk.unitOnDesk[4, 4] == "BPe7");
-            ServerCreate.function("e9e4");
-            ServerCreate.function("xyz");
+            ServerCreate.SendStepToOthers("e9e4");
+            ServerCreate.SendStepToOthers("xyz");
             Program.Command("move d2d4");
             Shows("4 -- -- -- WP WP -- -- --");
             client.StandardInput.WriteLine("click Network Disconecting");

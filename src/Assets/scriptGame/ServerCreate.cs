@@ -24,15 +24,15 @@ namespace Assets.scriptGame
         public GameObject BTN;  public GameObject TEX;
 
         /// <summary>
-        /// Static copy of netunet set in Start, so the static function() can reach a NetworkView;
-        /// calling function() before Start throws.
+        /// Static copy of netunet set in Start, so the static SendStepToOthers() can reach a NetworkView;
+        /// calling SendStepToOthers() before Start throws.
         /// </summary>
-        private static GameObject neunet;
+        private static GameObject networkObject;
         private bool USE_NAT;
         private string remoteServer = "127.0.0.1";
 
         void Start(){
-            neunet = netunet;
+            networkObject = netunet;
         }
 
         public void getIP() {
@@ -105,8 +105,8 @@ namespace Assets.scriptGame
         /// <summary>
         /// Sends a move in the same 4 or 5 character form SendStep parses, then clears desk.Send.
         /// </summary>
-        public static void function(string Step) {
-            neunet.GetComponent<NetworkView>().RPC("SendStep", RPCMode.Others, Step);
+        public static void SendStepToOthers(string step) {
+            networkObject.GetComponent<NetworkView>().RPC("SendStep", RPCMode.Others, step);
             desk.Send = false;
         }
 

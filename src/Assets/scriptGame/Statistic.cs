@@ -69,9 +69,9 @@ namespace Assets.scriptGame
                 }
                 // A level entry is a "/"-separated list of W, D and L. Empty parts are dropped,
                 // and other tokens are not counted.
-                string[] Dop = (desk.LoadStaticsList[lvl_ - 1]).Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] levelResults = (desk.LoadStaticsList[lvl_ - 1]).Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
                 lvlT.GetComponent<Text>().text = lvl_.ToString();
-                foreach (string ss in Dop)
+                foreach (string ss in levelResults)
                 {
                     if (ss == "W") w++;
                     if (ss == "L") l++;
@@ -79,9 +79,9 @@ namespace Assets.scriptGame
                 }
                 for (int i = 0; i < desk.LoadStaticsList.Length; i++)
                 {
-                    string[] San = desk.LoadStaticsList[i].Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                    string[] results = desk.LoadStaticsList[i].Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
 
-                    foreach (string s in San)
+                    foreach (string s in results)
                     {
                         if (s == "W") CountW++;
                         if (s == "L") CountL++;

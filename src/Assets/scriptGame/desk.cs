@@ -64,7 +64,7 @@ namespace Assets.scriptGame
             if (OnlineP)
             {
                 Send = true;
-                ServerCreate.function(step);
+                ServerCreate.SendStepToOthers(step);
             }
         }
 

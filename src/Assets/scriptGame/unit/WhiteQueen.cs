@@ -38,7 +38,7 @@ namespace Assets.scriptGame.unit
                 int rookX = x > fromX ? 7 : 0, toX = x > fromX ? 5 : 3;
                 desk.unitOnDesk[toX, y] = desk.unitOnDesk[rookX, y];
                 desk.unitOnDesk[rookX, y] = null;
-                RunOut.BacPoint(Square(toX, y), GameObject.Find(desk.unitOnDesk[toX, y]));
+                RunOut.BackPoint(Square(toX, y), GameObject.Find(desk.unitOnDesk[toX, y]));
             }
             if (MoveBase.BotObmen)
             {
