@@ -30,12 +30,11 @@ using UnityEngine;
             if (step_eng == "none" && !desk.EndGame)
             {
                 int level = 1;  if (PlayerPrefs.HasKey("LevlENgine")) { level = PlayerPrefs.GetInt("LevlENgine"); }
-                string record = string.Empty;
+                string record;
                 desk.gamepanel.SetActive(false);
                 desk.EndGame = true;
                 desk.LoadFile();
                 // Levels are 1-based; with no saved LevlENgine, the first level is used.
-                record = desk.LoadStaticsList[level - 1];
                 if (desk.pic_unitWhite && !desk.bot && !desk.Pvp)
                 {
                     if (desk._who == "White") { record = desk.LoadStaticsList[level - 1] + "L/"; }

@@ -40,10 +40,10 @@ namespace Assets.scriptGame
             // first or NAT stays off.
             USE_NAT = !Network.HavePublicAddress();
             if (USE_NAT){
-                IPadress.text = "IP SERVER: " + Network.player.ipAddress.ToString();
+                IPadress.text = "IP SERVER: " + Network.player.ipAddress;
             }
             else{
-                IPadress.text = "IP SERVER: " + Network.player.ipAddress.ToString();
+                IPadress.text = "IP SERVER: " + Network.player.ipAddress;
             }
         }
         public void CreateServer() {

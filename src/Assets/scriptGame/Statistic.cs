@@ -50,8 +50,6 @@ namespace Assets.scriptGame
             {
                 return;
             }
-            float sum = 0;
-
             int CountW = 0;
             int CountD = 0;
             int CountL = 0;
@@ -62,15 +60,14 @@ namespace Assets.scriptGame
             l = 0;
             desk.LoadFile();
             {
-                int lvl_ = Level;
                 if (desk.LoadStaticsList.Length < Level)
                 {
                     return;
                 }
                 // A level entry is a "/"-separated list of W, D and L. Empty parts are dropped,
                 // and other tokens are not counted.
-                string[] levelResults = (desk.LoadStaticsList[lvl_ - 1]).Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
-                lvlT.GetComponent<Text>().text = lvl_.ToString();
+                string[] levelResults = desk.LoadStaticsList[Level - 1].Split(new string[] { "/" }, System.StringSplitOptions.RemoveEmptyEntries);
+                lvlT.GetComponent<Text>().text = Level.ToString();
                 foreach (string ss in levelResults)
                 {
                     if (ss == "W") w++;
@@ -90,8 +87,7 @@ namespace Assets.scriptGame
                 }
                 // A win scores 1, a draw 0.5 and a loss -0.5. For example, W/W/D/L scores 2 + 0.5
                 // - 0.5 = 2.
-                sum = sum + (CountW + (CountD * 0.5f)) - (CountL * 0.5f);
-                Tot = sum;
+                Tot = CountW + (CountD * 0.5f) - (CountL * 0.5f);
                 TotalSco.GetComponent<Text>().text = Tot.ToString();
                 T = w + (d * 0.5f) - (l * 0.5f);
                 WinT.GetComponent<Text>().text = w.ToString();
